@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using Stores;
 using UnityEngine.UI;
 /// <summary>
 /// CArs, Prices and Speeds share the WhichCar index, so Prices and Speeds need at least as many
