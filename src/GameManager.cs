@@ -365,7 +365,7 @@ public class GameManager : MonoBehaviour
             {
                 Score += (TheP.Speed * 2) * Time.deltaTime;
                 Highspeed += Time.deltaTime;
-                OverSpeedTime += Highspeed;
+                OverSpeedTime += Time.deltaTime;
                 HighspeedPart.SetActive(true);
                 HighspeedPart.GetComponentInChildren<Text>().text = Mathf.RoundToInt(Highspeed).ToString();
             }
