@@ -37,7 +37,7 @@ public class Main : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Rate") == 0)
         {
-            if (PlayerPrefs.GetInt("RateCounter") == RateCounter)
+            if (PlayerPrefs.GetInt("RateCounter") == RateCounter - 1)
             {
                 Rater.SetActive(true);
                 PlayerPrefs.SetInt("RateCounter", 0);
