@@ -210,9 +210,9 @@ public static class Scenes
         gm.SpeedText = Label("SpeedText", inGame);
         gm.DistanceText = Label("DistanceText", inGame);
         gm.ScoreText = Label("ScoreText", inGame);
-        gm.HighspeedPart = Panel("HighspeedPart", inGame, false).gameObject;
+        gm.HighspeedPart = Panel("HighspeedPart", hud, false).gameObject;
         Label("HighspeedTime", gm.HighspeedPart.transform);
-        gm.OppositeLane = Panel("OppositeLane", inGame, false).gameObject;
+        gm.OppositeLane = Panel("OppositeLane", hud, false).gameObject;
         Label("OppositeLaneTime", gm.OppositeLane.transform);
         Btn(inGame, gm.PauseGame);
         Transform touch = Panel("TouchControls", inGame, true);
