@@ -123,6 +123,7 @@ namespace UnityEngine
         public Vector3 forward => TransformDirection(Vector3.forward);
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+        public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
 
         static float Wrap(float a) => (a % 360f + 360f) % 360f;
 
