@@ -171,13 +171,13 @@ public static class Scenes
         spawner.SpawnPos2 = Point("SpawnPos2", spawner.transform, 4.5f, 100f, 0f);
         spawner.SpawnPos3 = Point("SpawnPos3", spawner.transform, -1.5f, 100f, 0f);
         spawner.SpawnPos4 = Point("SpawnPos4", spawner.transform, -4.5f, 100f, 0f);
-        GameObject bike = Vehicle("Bike", prefabs);
+        GameObject bike = Vehicle("Bike", prefabs, false);
         bike.GetComponent<CarAi>().IsBike = true;
         Character riders = bike.AddComponent<Character>();
         riders.Bikers = new[] { Obj("Biker0", bike.transform, false), Obj("Biker1", bike.transform, false) };
-        GameObject police = Vehicle("Police", prefabs);
+        GameObject police = Vehicle("Police", prefabs, false);
         police.AddComponent<SirenLights>().TheLights = Obj("TheLights", police.transform, false);
-        spawner.Vehicles = new[] { Vehicle("Car", prefabs), bike, police };
+        spawner.Vehicles = new[] { Vehicle("Car", prefabs, true), bike, police };
 
         GameObject crossingTile = Obj("CrossingTile", prefabs);
         ZebraCrossing zebra = Add<ZebraCrossing>("ZebraCrossing", crossingTile.transform);
@@ -185,7 +185,7 @@ public static class Scenes
         zebra.Peds = new[] { pedestrian };
         zebra.SPawnPos = new[] { Point("SPawnPos0", zebra.transform, -6.5f, 150f, 90f).gameObject,
             Point("SPawnPos1", zebra.transform, 6.5f, 150f, 270f).gameObject };
-        GameObject parked = Vehicle("ParkedCar", crossingTile.transform);
+        GameObject parked = Vehicle("ParkedCar", crossingTile.transform, true);
         parked.GetComponent<CarAi>().ImMobile = true;
         parked.transform.position = new Vector3(6f, 0f, 100f);
         GameObject[] tiles = { crossingTile, Obj("RoadTile", prefabs) };
@@ -276,26 +276,33 @@ public static class Scenes
     }
 
     /// <summary>A traffic vehicle tagged Car: a solid box, a wider trigger box, six Raycasts (two ahead in
-    /// the lanes, four to the sides), turn signals and a loose prop.</summary>
-    static GameObject Vehicle(string name, Transform parent)
+    /// the lanes, four to the sides); a car also gets turn signals and a loose prop.</summary>
+    static GameObject Vehicle(string name, Transform parent, bool car)
     {
-        GameObject car = Obj(name, parent);
-        car.tag = "Car";
-        car.AddComponent<Rigidbody>();
-        Box(car, new Vector3(0f, 0.5f, 0f), new Vector3(2f, 1f, 4f), false);
-        Box(car, new Vector3(0f, 1f, 0f), new Vector3(5f, 2f, 6f), true);
-        CarAi ai = car.AddComponent<CarAi>();
-        ai.Guide = Obj("Guide", car.transform).transform;
-        ai.GuideLookAt = Obj("GuideLookAt", car.transform).transform;
+        GameObject vehicle = Obj(name, parent);
+        vehicle.tag = "Car";
+        vehicle.AddComponent<Rigidbody>();
+        Box(vehicle, new Vector3(0f, 0.5f, 0f), new Vector3(2f, 1f, 4f), false);
+        Box(vehicle, new Vector3(0f, 1f, 0f), new Vector3(5f, 2f, 6f), true);
+        CarAi ai = vehicle.AddComponent<CarAi>();
+        ai.Guide = Obj("Guide", vehicle.transform).transform;
+        ai.GuideLookAt = Obj("GuideLookAt", vehicle.transform).transform;
         ai.Checkers = new Raycasts[6];
         for (int i = 0; i < 6; i++)
         {
-            ai.Checkers[i] = Add<Raycasts>("Raycasts" + i, car.transform);
+            ai.Checkers[i] = Add<Raycasts>("Raycasts" + i, vehicle.transform);
             ai.Checkers[i].offset = i < 2 ? new Vector3(0f, 0.5f, 4f) : new Vector3(i % 2 == 0 ? -1.2f : 1.2f, 0.5f, i < 4 ? 1.5f : -1.5f);
             ai.Checkers[i].SideCheck = i >= 2;
             ai.Checkers[i].MaxDist = i < 2 ? 10f : 3f;
             ai.Checkers[i].transform.eulerAngles = new Vector3(0f, i < 2 ? 0f : i % 2 == 0 ? 270f : 90f, 0f);
         }
+        Wheels(vehicle.transform);
+        if (car) Dress(vehicle);
+        return vehicle;
+    }
+
+    static void Dress(GameObject car)
+    {
         Indicator left = Add<Indicator>("LeftIndicator", car.transform);
         left.LeftIndicator = true;
         left.IndicatorLights = Obj("IndicatorLights", left.transform, false);
@@ -307,8 +314,6 @@ public static class Scenes
         prop.AddComponent<Rigidbody>().isKinematic = true;
         Box(prop, Vector3.zero, new Vector3(1f, 0.5f, 1f), false);
         prop.AddComponent<RigidObjs>();
-        Wheels(car.transform);
-        return car;
     }
 
     static GameObject Pedestrian(Transform parent)

@@ -21,7 +21,7 @@ namespace UnityEngine
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj as GameObject ?? ((Component)obj).gameObject, t);
+        public static void Destroy(Object obj, float t = 0f) => Engine.Destroy((GameObject)obj, t);
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Instantiate(original, t => { t.position = position; t.rotation = rotation; });
@@ -80,6 +80,7 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>Any live object of that name, so a script finds a slider in a panel that is closed.</summary>
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
@@ -91,7 +92,6 @@ namespace UnityEngine
         internal bool awoken, started;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public T GetComponentInParent<T>() where T : Component => gameObject.GetComponentInParent<T>();
         public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
@@ -168,7 +168,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     /// <summary>A plain holder of euler angles, applied in Unity's order: z, then x, then y.</summary>
@@ -176,7 +175,6 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles;
         public static Quaternion identity => default;
-        public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
@@ -202,7 +200,6 @@ namespace UnityEngine
         static System.Random random = new System.Random();
         public static float value => (float)random.NextDouble();
         public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
-        public static float Range(float min, float max) => min + value * (max - min);
     }
 
     public static class Time

@@ -153,6 +153,22 @@ public class RoadTests : Play
     }
 
     [Fact]
+    public void J19_NoSpawnWhileSomethingSitsInTheSpawnBox()
+    {
+        Drive(traffic: true);
+        GameObject blocker = new GameObject("Blocker");
+        blocker.AddComponent<Rigidbody>().isKinematic = true;
+        blocker.AddComponent<BoxCollider>();
+        blocker.transform.position = Spawner.SpawnPos1.position;
+        blocker.transform.parent = Spawner.transform;
+        Do("axis Vertical 1", "run 6");
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Car"), c => c.name != "ParkedCar");
+        UnityEngine.Object.Destroy(blocker);
+        Do("run 3");
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Car"), c => c.name != "ParkedCar");
+    }
+
+    [Fact]
     public void J19_BlockedCarChangesLaneSignallingElseBrakesAndLeavesOutOfRange()
     {
         Drive();
