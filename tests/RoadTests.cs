@@ -42,6 +42,16 @@ public class RoadTests : Play
         Do("run 0.5");
     }
 
+    /// <summary>Crashes and returns what the game printed meanwhile.</summary>
+    static string CrashPrinting()
+    {
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try { Crash(); }
+        finally { Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true }); }
+        return printed.ToString();
+    }
+
     [Fact]
     public void J15_ChosenFloorLaysTilesAheadAndDropsTheOldest()
     {
@@ -274,10 +284,7 @@ public class RoadTests : Play
     [Fact]
     public void J23_GameOverShowsTheFiguresAndBanksTheMoneyOnce()
     {
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        try { Crash(); }
-        finally { Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true }); }
+        string printed = CrashPrinting();
         int earned = Mathf.RoundToInt(P.Distance / 10) + P.CloseOvertakes * 100 + Mathf.RoundToInt(Manager.OverSpeedTime);
         Assert.Equal(earned, Manager.MoneyEarned);
         Assert.Equal(earned, PlayerPrefs.GetInt("TotalMoney"));
@@ -285,7 +292,7 @@ public class RoadTests : Play
         Assert.Equal(Math.Round(P.Distance / 1000, 2) + " KM", Find<Text>("DistTravelled").text);
         Assert.Equal("_", Find<Text>("OppositeLaneText").text);
         Assert.Equal(Mathf.RoundToInt(Manager.Score), PlayerPrefs.GetInt("OneWayHighScore"));
-        Assert.Contains("Interstitial ad plays", printed.ToString());
+        Assert.Contains("Interstitial ad plays", printed);
         Do("click MainMenu", "run 0.1");
         Assert.Equal(PlayerPrefs.GetInt("OneWayHighScore").ToString(), Find<Text>("OneWayHighScoreTExt").text);
     }
@@ -294,11 +301,8 @@ public class RoadTests : Play
     public void J23_NoInterstitialOnceAdsAreBoughtOff()
     {
         PlayerPrefs.SetInt("Ads", 1);
-        StringWriter printed = new StringWriter();
-        Console.SetOut(printed);
-        try { Crash(); }
-        finally { Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true }); }
-        Assert.DoesNotContain("Interstitial", printed.ToString());
+        string printed = CrashPrinting();
+        Assert.DoesNotContain("Interstitial", printed);
     }
 
     [Fact]
