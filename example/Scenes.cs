@@ -177,18 +177,14 @@ public static class Scenes
         riders.Bikers = new[] { Obj("Biker0", bike.transform, false), Obj("Biker1", bike.transform, false) };
         GameObject police = Vehicle("Police", prefabs, false);
         police.AddComponent<SirenLights>().TheLights = Obj("TheLights", police.transform, false);
-        spawner.Vehicles = new[] { Vehicle("Car", prefabs, true), bike, police };
-
-        GameObject crossingTile = Obj("CrossingTile", prefabs);
-        ZebraCrossing zebra = Add<ZebraCrossing>("ZebraCrossing", crossingTile.transform);
-        zebra.transform.position = new Vector3(0f, 0f, 150f);
-        zebra.Peds = new[] { pedestrian };
-        zebra.SPawnPos = new[] { Point("SPawnPos0", zebra.transform, -6.5f, 150f, 90f).gameObject,
-            Point("SPawnPos1", zebra.transform, 6.5f, 150f, 270f).gameObject };
-        GameObject parked = Vehicle("ParkedCar", crossingTile.transform, true);
+        GameObject parked = Vehicle("ParkedCar", prefabs, true);
         parked.GetComponent<CarAi>().ImMobile = true;
-        parked.transform.position = new Vector3(6f, 0f, 100f);
-        GameObject[] tiles = { crossingTile, Obj("RoadTile", prefabs) };
+        ZebraCrossing zebra = Add<ZebraCrossing>("ZebraCrossing", prefabs);
+        zebra.Peds = new[] { pedestrian };
+        zebra.SPawnPos = new[] { Point("SPawnPos0", zebra.transform, -6.5f, 0f, 90f).gameObject,
+            Point("SPawnPos1", zebra.transform, 6.5f, 0f, 270f).gameObject };
+        spawner.Vehicles = new[] { Vehicle("Car", prefabs, true), bike, police, parked, zebra.gameObject };
+        GameObject[] tiles = { Obj("RoadTile0", prefabs), Obj("RoadTile1", prefabs) };
         FloorSpawnerManager floors = Add<FloorSpawnerManager>("FloorSpawnerManager", null);
         floors.FloorSpawners = new GameObject[4];
         string[] maps = { "City", "Desert", "Oasis", "SeaDocks" };
@@ -196,8 +192,6 @@ public static class Scenes
         {
             floorspawner floor = Add<floorspawner>(maps[i], floors.transform, false);
             floor.tileprefabs = tiles;
-            floor.tilelenght = 200f;
-            floor.safazone = 100f;
             floor.Randomstart = i > 0;
             floors.FloorSpawners[i] = floor.gameObject;
         }

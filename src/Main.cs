@@ -37,7 +37,7 @@ public class Main : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Rate") == 0)
         {
-            if (PlayerPrefs.GetInt("RateCounter") == RateCounter - 1)
+            if (PlayerPrefs.GetInt("RateCounter") == RateCounter)
             {
                 Rater.SetActive(true);
                 PlayerPrefs.SetInt("RateCounter", 0);

@@ -22,18 +22,18 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J2_RaterShowsEveryFifthStartUntilRated()
+    public void J2_RaterShowsEverySixthStartUntilRated()
     {
-        for (int start = 2; start <= 4; start++) Host.Start(false);
+        for (int start = 2; start <= 5; start++) Host.Start(false);
         Assert.False(Shown("Rater"));
         Host.Start(false);
         Assert.True(Shown("Rater"));
         Do("click CloseRater");
         Assert.False(Shown("Rater"));
-        for (int start = 6; start <= 10; start++) Host.Start(false);
+        for (int start = 7; start <= 12; start++) Host.Start(false);
         Do("click RateGame");
         Assert.Equal(1, PlayerPrefs.GetInt("Rate"));
-        for (int start = 11; start <= 15; start++) Host.Start(false);
+        for (int start = 13; start <= 18; start++) Host.Start(false);
         Assert.False(Shown("Rater"));
     }
 

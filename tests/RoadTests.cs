@@ -26,7 +26,7 @@ public class RoadTests : Play
         return go;
     }
 
-    static GameObject Pedestrian => Find<ZebraCrossing>("ZebraCrossing").Peds[0];
+    static GameObject Pedestrian => Spawner.Vehicles[4].GetComponent<ZebraCrossing>().Peds[0];
 
     static void RunUntil(Func<bool> done)
     {
@@ -61,10 +61,10 @@ public class RoadTests : Play
         Assert.Equal(4, oasis.childCount);
         Assert.NotEqual(oasis.GetChild(0).name, oasis.GetChild(1).name);
         Transform first = oasis.GetChild(0);
-        Do("axis Vertical 1", "run 6");
+        Do("axis Vertical 1", "run 40");
         Assert.False(first);
         Assert.Equal(4, oasis.childCount);
-        Assert.Equal(oasis.GetChild(2).position.z + 200f, oasis.GetChild(3).position.z);
+        Assert.Equal(oasis.GetChild(2).position.z + oasis.GetComponent<floorspawner>().tilelenght, oasis.GetChild(3).position.z);
     }
 
     [Fact]
@@ -151,12 +151,12 @@ public class RoadTests : Play
     {
         Drive("TwoWay", traffic: true);
         Do("run 2");
-        Assert.Single(GameObject.FindGameObjectsWithTag("Car"));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Car"));
         Do("axis Vertical 1", "run 6");
         RunUntil(() => GameObject.FindGameObjectsWithTag("Car").Any(c => c.GetComponent<CarAi>().LeftLane));
         Do("run 0.1");
-        CarAi[] cars = GameObject.FindGameObjectsWithTag("Car").Select(c => c.GetComponent<CarAi>()).Where(c => !c.ImMobile).ToArray();
-        Assert.InRange(cars.Length, 2, 5);
+        CarAi[] cars = GameObject.FindGameObjectsWithTag("Car").Select(c => c.GetComponent<CarAi>()).ToArray();
+        Assert.InRange(cars.Length, 1, 5);
         Assert.All(cars, c => Assert.Contains(c.GuidePosX, c.LeftLane ? new[] { -1.5f, -4.5f } : new[] { 1.5f, 4.5f }));
         Assert.All(cars, c => Assert.Equal(c.LeftLane, c.transform.forward.z < 0f));
         Assert.All(cars, c => Assert.True(c.transform.position.z > P.transform.position.z - 10f));
@@ -230,11 +230,11 @@ public class RoadTests : Play
     public void J20_BikesTumblePedestriansFallAndPropsBreakFree()
     {
         Drive();
-        GameObject parked = GameObject.Find("City").transform.GetChild(0).Find("ParkedCar").gameObject;
+        GameObject parked = Spawn(Spawner.Vehicles[3], 4.5f, 30f);
         Transform prop = parked.transform.Find("RigidObjs");
-        Do("axis Vertical 1", "axis Horizontal 1");
+        Do("axis Vertical 1");
         RunUntil(() => parked.GetComponent<CarAi>().Crashed);
-        Do("run 0.1", "axis Horizontal 0");
+        Do("run 0.1");
         Assert.Null(prop.parent);
         GameObject bike = Spawn(Spawner.Vehicles[1], P.Target.position.x, 20f);
         RunUntil(() => !bike.GetComponent<Rigidbody>().freezeRotation);
@@ -270,7 +270,7 @@ public class RoadTests : Play
     public void J22_PedestriansCrossFromAlternatingSidesAndLeaveTheRoad()
     {
         Drive();
-        Transform zebra = GameObject.Find("City").transform.GetChild(0).Find("ZebraCrossing");
+        Transform zebra = Spawn(Spawner.Vehicles[4], 0f, 100f).transform;
         Do("run 3.5");
         var peds = Enumerable.Range(0, zebra.childCount).Select(zebra.GetChild).Where(t => t.GetComponent<NPC>()).ToList();
         Assert.True(peds.Count >= 3);
