@@ -153,8 +153,8 @@ public class CarPhysics : MonoBehaviour
                     if (GetComponentInChildren<Animator>() != null)
                     {
                         GetComponentInChildren<Animator>().enabled = false;
-                         GetComponentInChildren<Animator>().gameObject.transform.parent = null;
                         GetComponentInChildren<Animator>().gameObject.GetComponent<Suicide>().enabled = true;
+                         GetComponentInChildren<Animator>().gameObject.transform.parent = null;
                     }
                 }
             }

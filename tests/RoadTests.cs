@@ -236,9 +236,14 @@ public class RoadTests : Play
         RunUntil(() => parked.GetComponent<CarAi>().Crashed);
         Do("run 0.1");
         Assert.Null(prop.parent);
+        GameObject driver = new GameObject("Driver");
+        driver.AddComponent<Animator>();
+        driver.AddComponent<Suicide>().enabled = false;
+        driver.transform.parent = P.Target;
         GameObject bike = Spawn(Spawner.Vehicles[1], P.Target.position.x, 20f);
         RunUntil(() => !bike.GetComponent<Rigidbody>().freezeRotation);
         Assert.False(P.IsDead);
+        Assert.True(driver.transform.parent == null && !driver.GetComponent<Animator>().enabled && driver.GetComponent<Suicide>().enabled);
         GameObject ped = Spawn(Pedestrian, P.Target.position.x, 30f);
         RunUntil(() => !ped.GetComponent<Animator>().enabled);
         Assert.True(ped.GetComponent<Suicide>().enabled && !ped.GetComponent<CapsuleCollider>().enabled);
