@@ -134,6 +134,6 @@ public class CarSpawner : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
-        DontSpawn = true;
+        DontSpawn = false;
     }
 }

@@ -12,7 +12,7 @@ public class RandomAnimationPoint : MonoBehaviour
     /// </summary>
     void OnValidate()
     {
-        GetComponent<Animator>().Update(0);
         GetComponent<Animator>().Play("Walk", 0, randomize ? Random.value : normalizedTime);
+        GetComponent<Animator>().Update(0);
     }
 }
