@@ -89,11 +89,11 @@ public class CarSpawner : MonoBehaviour
             {
                 if (WhichLane == 1)
                 {
-                    Instantiate(Vehicles[whichVehicle], new Vector3(SpawnPos1.position.x, SpawnPos1.position.y, SpawnPos1.position.z), SpawnPos1.rotation);
+                    Instantiate(Vehicles[whichVehicle], SpawnPos1.position, SpawnPos1.rotation);
                 }
                 else
                 {
-                    Instantiate(Vehicles[whichVehicle], new Vector3(SpawnPos2.position.x, SpawnPos2.position.y, SpawnPos2.position.z), SpawnPos2.rotation);
+                    Instantiate(Vehicles[whichVehicle], SpawnPos2.position, SpawnPos2.rotation);
                 }
                 
             }
@@ -101,7 +101,7 @@ public class CarSpawner : MonoBehaviour
             {
                 if (WhichLane == 1)
                 {
-                    GameObject TheCar = Instantiate(Vehicles[whichVehicle], new Vector3(SpawnPos3.position.x, SpawnPos3.position.y, SpawnPos3.position.z), SpawnPos3.rotation);
+                    GameObject TheCar = Instantiate(Vehicles[whichVehicle], SpawnPos3.position, SpawnPos3.rotation);
                     if (TheCar.GetComponent<CarAi>() != null)
                     {
                         TheCar.GetComponent<CarAi>().LeftLane = true;
@@ -109,7 +109,7 @@ public class CarSpawner : MonoBehaviour
                 }
                 else
                 {
-                    GameObject TheCar = Instantiate(Vehicles[whichVehicle], new Vector3(SpawnPos4.position.x, SpawnPos4.position.y, SpawnPos4.position.z), SpawnPos4.rotation);
+                    GameObject TheCar = Instantiate(Vehicles[whichVehicle], SpawnPos4.position, SpawnPos4.rotation);
                     if (TheCar.GetComponent<CarAi>() != null)
                     {
                         TheCar.GetComponent<CarAi>().LeftLane = true;

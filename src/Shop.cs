@@ -130,8 +130,6 @@ public class Shop : MonoBehaviour
 
     private void PriceDisplay()
     {
-        int x = Prices[WhichCar];
-
         PriceText.text = Prices[WhichCar].ToString();
 
 

@@ -28,7 +28,7 @@ public class ZebraCrossing : MonoBehaviour
         transform.position = new Vector3(0, 0, transform.position.z);
 
         // An object tagged Player must exist when this starts.
-        TheP = GameObject.FindGameObjectWithTag("Player").gameObject;
+        TheP = GameObject.FindGameObjectWithTag("Player");
     }
 
     // Update is called once per frame
@@ -69,7 +69,7 @@ public class ZebraCrossing : MonoBehaviour
 
             timestamp = Time.time + SpawnRate;
 
-            GameObject spawn = Instantiate(Peds[WhichPed], SPawnPos[WhichPos].transform.position, SPawnPos[WhichPos].transform.rotation) as GameObject;
+            GameObject spawn = Instantiate(Peds[WhichPed], SPawnPos[WhichPos].transform.position, SPawnPos[WhichPos].transform.rotation);
 
             spawn.transform.parent = transform;
 

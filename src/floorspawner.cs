@@ -49,7 +49,7 @@ public class floorspawner : MonoBehaviour
     void spawnFirs()
     {
         GameObject go;
-            go = Instantiate(tileprefabs[0]) as GameObject;
+            go = Instantiate(tileprefabs[0]);
             go.transform.SetParent(transform);
             go.transform.position = new Vector3(0f,YPos,spawnz);
             spawnz += tilelenght;
@@ -59,7 +59,7 @@ public class floorspawner : MonoBehaviour
     void spawntile()
     {
         GameObject go;
-            go = Instantiate(tileprefabs[Randomprefabindex()]) as GameObject;
+            go = Instantiate(tileprefabs[Randomprefabindex()]);
             go.transform.SetParent(transform);
             go.transform.position = new Vector3(0f,YPos,spawnz);
             spawnz += tilelenght;
