@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour
     public bool Brakes;
     public float V;
     public float H;
-    //Score2Names
+    //Score
     public float Score;
     public Text ScoreText;
     public Text GameOverScoreText;
@@ -92,12 +92,8 @@ public class GameManager : MonoBehaviour
 
     void RequestIntertisial()
     {
-        AdRequest request;
-        string Ad_ID;
-        Ad_ID = "YOUR_ADMOB_INTERSTITIAL_ID";
-        interstitial = new InterstitialAd(Ad_ID);
-        request = new AdRequest.Builder().Build();
-        interstitial.LoadAd(request);       
+        interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_ID");
+        interstitial.LoadAd(new AdRequest.Builder().Build());
     }
     // Update is called once per frame
     void Update()
@@ -264,17 +260,14 @@ public class GameManager : MonoBehaviour
         System.Math.Round(Score, 2);
         GameOverScoreText.text = Mathf.RoundToInt(Score).ToString();
 
-        double floorVal = System.Math.Round(TheP.Distance / 1000, 2);
-
-        DistTravelled.text = floorVal.ToString() +" KM";
+        DistTravelled.text = System.Math.Round(TheP.Distance / 1000, 2).ToString() +" KM";
 
 
         CloseOvertakesText.text = TheP.CloseOvertakes.ToString();
         DistRewardText.text = (Mathf.RoundToInt(TheP.Distance / 10)).ToString();
         CloseOvertakesRewardText.text = (TheP.CloseOvertakes * 100).ToString();
 
-        double floorVal1 = System.Math.Round(OverSpeedTime, 2);
-        overspeedText.text = floorVal1.ToString() + " S";
+        overspeedText.text = System.Math.Round(OverSpeedTime, 2).ToString() + " S";
         OverspeedRewardText.text = (Mathf.RoundToInt(OverSpeedTime * 1)).ToString();
 
         if (!Is2Way)
@@ -319,9 +312,7 @@ public class GameManager : MonoBehaviour
         InGameUI.SetActive(!IsPaused);
         PausedUI.SetActive(IsPaused);
 
-        double floorVal = System.Math.Round(TheP.Distance / 1000, 2);
-
-        DistanceText.text = floorVal.ToString() + " KM";
+        DistanceText.text = System.Math.Round(TheP.Distance / 1000, 2).ToString() + " KM";
         SpeedText.text = (Mathf.RoundToInt(TheP.Speed*2)).ToString() + " KMH";
         ScoreText.text = Mathf.RoundToInt(Score).ToString("n0");
 
@@ -330,9 +321,7 @@ public class GameManager : MonoBehaviour
             if (Is2Way)
             {
                 OppositeLane.SetActive(true);
-                double floorVal1 = System.Math.Round(TheP.OppositeLaneTime, 2);
-
-                OppositeLane.GetComponentInChildren<Text>().text = floorVal1.ToString("n0");
+                OppositeLane.GetComponentInChildren<Text>().text = System.Math.Round(TheP.OppositeLaneTime, 2).ToString("n0");
 
             } else
             {

@@ -51,9 +51,9 @@ public class ZebraCrossing : MonoBehaviour
         int index = lastprefabindex;
         // Random.Range(0, 2) returns only 0 or 1, and a repeat is rejected, so positions strictly
         // alternate starting with 1; SPawnPos needs two entries.
-        for (; index == lastprefabindex; index = Random.Range(0, 2))
+        while (index == lastprefabindex)
         {
-
+            index = Random.Range(0, 2);
         }
         lastprefabindex = index;
         return index;
