@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : Play
 {
     [Fact]
-    public void J1_PanelsAndCamerasSwitch()
+    public void PanelsAndCamerasSwitch()
     {
         Do("click OpenShop");
         Assert.True(Shown("ShopPart") && Shown("ShowRoomCAm"));
@@ -22,7 +22,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J2_RaterShowsEverySixthStartUntilRated()
+    public void RaterShowsEverySixthStartUntilRated()
     {
         for (int start = 2; start <= 5; start++) Host.Start(false);
         Assert.False(Shown("Rater"));
@@ -38,7 +38,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J3_HighScoresShowUnderscoreUntilSet()
+    public void HighScoresShowUnderscoreUntilSet()
     {
         Assert.Equal("_", Find<Text>("OneWayHighScoreTExt").text);
         PlayerPrefs.SetInt("TwoWayHighScore", 321);
@@ -48,7 +48,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J4_ModeAndMapLoadTheRoad()
+    public void ModeAndMapLoadTheRoad()
     {
         Do("click OpenSGameMode", "click TwoWay");
         Assert.Equal(2, PlayerPrefs.GetInt("Way"));
@@ -59,7 +59,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J4_SeaDocksIsBoughtOnceAffordableElseOpensTheCoinShop()
+    public void SeaDocksIsBoughtOnceAffordableElseOpensTheCoinShop()
     {
         Do("click OpenSGameMode", "click OneWay", "click OpenSeaDocks");
         Assert.True(Shown("IAP") && Shown("SeadockBuy"));
@@ -75,14 +75,14 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J5_QuitEndsTheProgram()
+    public void QuitEndsTheProgram()
     {
         Do("click Quitgame");
         Assert.True(Application.quitRequested);
     }
 
     [Fact]
-    public void J6_SettingsSeedCycleAndLast()
+    public void SettingsSeedCycleAndLast()
     {
         Do("click OpenSettings");
         Assert.Contains("QualityText: VERY LOW\n  ChangeQuality\n  AccelerateText: MANUAL\n  AccelerateChange\n  ControlText: TILT\n"
@@ -100,7 +100,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J7_GarageBrowsingWrapsAndSelectsOwnedCars()
+    public void GarageBrowsingWrapsAndSelectsOwnedCars()
     {
         Do("click OpenShop", "click Prev");
         Assert.True(Shown("GarageCar3") && !Shown("GarageCar0"));
@@ -120,7 +120,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J8_BuyingTakesTheMoneyOnlyWhenThereIsEnough()
+    public void BuyingTakesTheMoneyOnlyWhenThereIsEnough()
     {
         Do("click OpenShop", "click Next", "click BuyInitiate", "run 0.1");
         Assert.Equal("5,000CASH", Find<Text>("PricePromt").text);
@@ -141,7 +141,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J9_ShowroomFollowsTheSelectionWithinRefreshTime()
+    public void ShowroomFollowsTheSelectionWithinRefreshTime()
     {
         Assert.True(Shown("MenuCar0"));
         PlayerPrefs.SetInt("CarBought2", 1);
@@ -150,7 +150,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J10_CoinShopOpensAndClosesFromGarageAndMoreCoins()
+    public void CoinShopOpensAndClosesFromGarageAndMoreCoins()
     {
         Do("click OpenShop", "click openIAP");
         Assert.True(Shown("IAP") && !Shown("openIAP"));
@@ -163,7 +163,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J11_CoinPacksFailUnpaidAndPayWhenTheStoreSaysPaid()
+    public void CoinPacksFailUnpaidAndPayWhenTheStoreSaysPaid()
     {
         Do("click OpenShop", "click openIAP", "click BuySuccess300000Coins");
         Assert.True(Shown("Fail"));
@@ -181,7 +181,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J12_RewardedVideoGivesGemsAndGems0ClearsAll()
+    public void RewardedVideoGivesGemsAndGems0ClearsAll()
     {
         Do("click OpenShop", "click openIAP", "click ShowRewardedVideo");
         Assert.Equal(100, PlayerPrefs.GetInt("TotalGems"));
@@ -192,7 +192,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J13_EffectsSliderSetsVolumesAndTheMixer()
+    public void EffectsSliderSetsVolumesAndTheMixer()
     {
         AudioMixer mixer = Find<MixLevels>("Menu").masterMixer;
         Do("click OpenSettings", "slide EffectsSlider 0.3", "slide MusicSlider 0.6");
@@ -207,7 +207,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J14_MenuSceneryMoves()
+    public void MenuSceneryMoves()
     {
         Transform driver = GameObject.Find("PlayerMainMenu").transform, turntable = GameObject.Find("Showroom").transform;
         Transform wheel = GameObject.Find("Wheel").transform, cam = GameObject.Find("MainCAm").transform;

@@ -30,7 +30,7 @@ public class PartsTests : Play
         c.GetType().GetMethod("OnValidate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
 
     [Fact]
-    public void J27_EnemiesSpawnWhileThePlayerLivesAndChaseIt()
+    public void EnemiesSpawnWhileThePlayerLivesAndChaseIt()
     {
         PlayerHealth health = null;
         Animator gameOver = null;
@@ -71,7 +71,7 @@ public class PartsTests : Play
     }
 
     [Fact]
-    public void J28_PlayerCarDiesOnlyWhenARigidbodyHitsIt()
+    public void PlayerCarDiesOnlyWhenARigidbodyHitsIt()
     {
         Player player = null;
         PlayerCar car = null;
@@ -93,7 +93,7 @@ public class PartsTests : Play
     }
 
     [Fact]
-    public void J29_PosingScriptsPoseWalkAndSimulateParticlesWhenAdded()
+    public void PosingScriptsPoseWalkAndSimulateParticlesWhenAdded()
     {
         GameObject walker = new GameObject("Walker");
         Animator animator = walker.AddComponent<Animator>();

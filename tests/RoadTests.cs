@@ -53,7 +53,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J15_ChosenFloorLaysTilesAheadAndDropsTheOldest()
+    public void ChosenFloorLaysTilesAheadAndDropsTheOldest()
     {
         Drive(map: "OpenOasis");
         Transform oasis = GameObject.Find("Oasis").transform;
@@ -68,7 +68,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J16_KeyboardDrivesTheSelectedCar()
+    public void KeyboardDrivesTheSelectedCar()
     {
         PlayerPrefs.SetInt("CarBought1", 1);
         Do("click OpenShop", "click Next");
@@ -95,7 +95,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J17_PhoneControlsFollowTheControlSetting()
+    public void PhoneControlsFollowTheControlSetting()
     {
         Host.Start(true);
         Drive();
@@ -121,7 +121,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J18_ScoreGrowsBySpeedBandAndTimersShow()
+    public void ScoreGrowsBySpeedBandAndTimersShow()
     {
         Drive("TwoWay");
         Do("axis Vertical 1", "run 1");
@@ -137,7 +137,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J18_OppositeLaneCountsOnlyInTwoWayMode()
+    public void OppositeLaneCountsOnlyInTwoWayMode()
     {
         Drive("OneWay");
         Do("axis Horizontal -1", "run 1");
@@ -147,7 +147,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J19_TrafficSpawnsAheadInFourLanesUpToMaxVeh()
+    public void TrafficSpawnsAheadInFourLanesUpToMaxVeh()
     {
         Drive("TwoWay", traffic: true);
         Do("run 2");
@@ -163,7 +163,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J19_NoSpawnWhileSomethingSitsInTheSpawnBox()
+    public void NoSpawnWhileSomethingSitsInTheSpawnBox()
     {
         Drive(traffic: true);
         GameObject blocker = new GameObject("Blocker");
@@ -179,7 +179,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J19_BlockedCarChangesLaneSignallingElseBrakesAndLeavesOutOfRange()
+    public void BlockedCarChangesLaneSignallingElseBrakesAndLeavesOutOfRange()
     {
         Drive();
         GameObject car = Spawn(Spawner.Vehicles[0], 1.5f, 60f, false);
@@ -205,7 +205,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J19_SirensFlashAndBikesCarryOneRider()
+    public void SirensFlashAndBikesCarryOneRider()
     {
         Drive();
         GameObject police = Spawn(Spawner.Vehicles[2], -4.5f, 50f), bike = Spawn(Spawner.Vehicles[1], 4.5f, 50f);
@@ -218,7 +218,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J20_RunningIntoTheBackOfACarEndsTheRun()
+    public void RunningIntoTheBackOfACarEndsTheRun()
     {
         Crash();
         Assert.True(Shown("GameoverHud") && !Shown("IngameHud"));
@@ -227,7 +227,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J20_BikesTumblePedestriansFallAndPropsBreakFree()
+    public void BikesTumblePedestriansFallAndPropsBreakFree()
     {
         Drive();
         GameObject parked = Spawn(Spawner.Vehicles[3], 4.5f, 30f);
@@ -257,7 +257,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J21_PassingASlowCarCountsAnOvertakeAndShowsThePopup()
+    public void PassingASlowCarCountsAnOvertakeAndShowsThePopup()
     {
         Drive();
         Do("axis Vertical 1", "run 5");
@@ -272,7 +272,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J22_PedestriansCrossFromAlternatingSidesAndLeaveTheRoad()
+    public void PedestriansCrossFromAlternatingSidesAndLeaveTheRoad()
     {
         Drive();
         Transform zebra = Spawn(Spawner.Vehicles[4], 0f, 100f).transform;
@@ -287,7 +287,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J23_GameOverShowsTheFiguresAndBanksTheMoneyOnce()
+    public void GameOverShowsTheFiguresAndBanksTheMoneyOnce()
     {
         string printed = CrashPrinting();
         int earned = Mathf.RoundToInt(P.Distance / 10) + P.CloseOvertakes * 100 + Mathf.RoundToInt(Manager.OverSpeedTime);
@@ -303,7 +303,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J23_NoInterstitialOnceAdsAreBoughtOff()
+    public void NoInterstitialOnceAdsAreBoughtOff()
     {
         PlayerPrefs.SetInt("Ads", 1);
         string printed = CrashPrinting();
@@ -311,7 +311,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J24_RewardAdPaysTheRunAgainOnce()
+    public void RewardAdPaysTheRunAgainOnce()
     {
         Crash();
         int earned = Manager.MoneyEarned;
@@ -322,7 +322,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J25_PauseFreezesAndTheButtonsLeaveTheRoad()
+    public void PauseFreezesAndTheButtonsLeaveTheRoad()
     {
         Drive(traffic: true);
         GameObject car = Spawn(Spawner.Vehicles[0], -4.5f, 50f, false);
@@ -346,7 +346,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J26_HittingAPedestrianSlowsTimeWhenSlowMotionIsOn()
+    public void HittingAPedestrianSlowsTimeWhenSlowMotionIsOn()
     {
         PlayerPrefs.SetInt("SlowMo", 0);
         Drive();
@@ -361,7 +361,7 @@ public class RoadTests : Play
     }
 
     [Fact]
-    public void J26_NoSlowMotionWhenItIsOff()
+    public void NoSlowMotionWhenItIsOff()
     {
         Drive();
         GameObject ped = Spawn(Pedestrian, 1.5f, 6f);
